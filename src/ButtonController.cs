@@ -357,6 +357,7 @@ public class ButtonController : MonoBehaviour {
 	/// </summary>
 	private void loadLevel(){
 		string levelname = "Level" + LevelManagerScript.Instance.act + "-" + LevelManagerScript.Instance.currentLevel;
+		LevelManagerScript.Instance.Reload();
 		Application.LoadLevel(levelname);
 		Application.LoadLevelAdditive("UI");
 	}
