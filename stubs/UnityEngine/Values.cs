@@ -25,7 +25,6 @@ public struct Vector3 {
 	public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
 	public static Vector3 operator -(Vector3 a) { return new Vector3(-a.x, -a.y, -a.z); }
 	public static Vector3 operator *(Vector3 a, float f) { return new Vector3(a.x * f, a.y * f, a.z * f); }
-	public static Vector3 operator *(float f, Vector3 a) { return a * f; }
 	public override string ToString() { return string.Format("({0:0.00}, {1:0.00}, {2:0.00})", x, y, z); }
 }
 
