@@ -163,9 +163,11 @@ public class PlayerBase : MonoBehaviour {
 					foreach (var jet in objs) {
 						var script = jet.GetComponent<PlayerBase>();
 						if (script) {
-							// Returning here also skips the Destroy below, so the shot stays alive
-							// until every other shot has hit.
-							if (!script.hit) return;
+							// Trails stay until every other shot has hit; this shot goes now.
+							if (!script.hit) {
+								Destroy(gameObject);
+								return;
+							}
 						}
 					}
                     SlingShot.clearJet();

@@ -69,11 +69,11 @@ public class ScrollImage : MonoBehaviour {
             
             if (leftScroll)
             {
-                // Steps stop once the next step would pass zero; the TransformPoint call only
-                // returns a value and moves nothing.
+                // Once the next step would pass zero, the last step brings the page to zero.
                 if(pos2.transform.position.x - scrollSpeed < 0)
                 {
-                    pos2.transform.TransformPoint(Vector3.zero);
+                    pos1.transform.Translate(-pos2.transform.position.x,0,0);
+                    pos2.transform.Translate(-pos2.transform.position.x,0,0);
                 }
                 else{
                     // Each frame moves both pages by scrollSpeed toward the last swipe direction.
@@ -86,7 +86,8 @@ public class ScrollImage : MonoBehaviour {
             {
                 if(pos1.transform.position.x + scrollSpeed > 0)
                 {
-                    pos1.transform.TransformPoint(Vector3.zero);
+                    pos2.transform.Translate(-pos1.transform.position.x,0,0);
+                    pos1.transform.Translate(-pos1.transform.position.x,0,0);
                 }
                 else{
                     pos1.transform.Translate(scrollSpeed,0,0);

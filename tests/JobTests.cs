@@ -97,6 +97,10 @@ public class JobTests : IDisposable {
 		Assert.Equal(-100, Find("Stage1(Clone)").transform.position.x);
 		Play("frames 2");
 		Assert.Equal(-140, Find("Stage1(Clone)").transform.position.x);
+		Play("swipe 130", "frames 1");
+		Assert.Equal(0, Find("Stage1(Clone)").transform.position.x);
+		Play("swipe -1370", "frames 1");
+		Assert.Equal(0, Find("Stage3(Clone)").transform.position.x);
 		Play("click Stage2(Clone)", "frames 1");
 		Assert.Equal("Menu2", Level);
 		Assert.Equal(2, Manager.act);
@@ -177,6 +181,17 @@ public class JobTests : IDisposable {
 		Fire();
 		Play("frames 200");
 		Assert.Equal(0, firstTrail.childCount);
+	}
+
+	[Fact]
+	public void Shot_is_removed_while_the_next_is_in_flight() {
+		EnterLevel();
+		Play("move Ninzya 2.2 3");
+		Fire();
+		Play("frames 40", "click Canon", "frames 90");
+		Assert.False(Find("ShotRed(Clone)"));
+		Assert.True(Find("ShotBlue(Clone)"));
+		Assert.Single(Engine.Live().FindAll(g => g.name == "Effect(Clone)"));
 	}
 
 	[Fact]

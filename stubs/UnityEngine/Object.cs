@@ -167,8 +167,5 @@ public class Transform : Component {
 	public void Rotate(Vector3 euler) { Rotate(euler.x, euler.y, euler.z); }
 	public void Translate(float x, float y, float z) { position = position + rotation * new Vector3(x, y, z); }
 	public void Translate(Vector3 v) { Translate(v.x, v.y, v.z); }
-	public Vector3 TransformPoint(Vector3 v) {
-		return position + rotation * new Vector3(v.x * scale.x, v.y * scale.y, v.z * scale.z);
-	}
 }
 }
