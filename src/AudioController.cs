@@ -75,8 +75,8 @@ public class AudioController : MonoBehaviour {
 
 	// Update is called once per frame
 	void Update () {
-		if ((Stage.status >= 2)&&(Stage.status < 5)) {	// Stage
-		}else if(Stage.status == 6){//GameOver
+		if ((Stage.status >= Stage.SLING_SHOT)&&(Stage.status < Stage.WAIT)) {	// Stage
+		}else if(Stage.status == Stage.STAGE_GAMEOVER){//GameOver
 			// mute on
 			if (muteState == muteOn) {
 				Camera[] c = {Camera.main};

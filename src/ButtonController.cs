@@ -130,8 +130,8 @@ public class ButtonController : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		// Status values 2 to 4 cover the in-stage states.
-		if ((Stage.status >= 2)&&(Stage.status < 5)) {	// Stage
+		// Statuses from SLING_SHOT up to WAIT cover the in-stage states.
+		if ((Stage.status >= Stage.SLING_SHOT)&&(Stage.status < Stage.WAIT)) {	// Stage
 			if (Stage.status == Stage.STAGE_PAUSE) {			// Stage Pause
 				menuBtnContinue.active = true;
 				menuBtnbtnRestart.active = true;

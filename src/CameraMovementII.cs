@@ -49,7 +49,7 @@ public class CameraMovementII : MonoBehaviour {
 	void FixedUpdate ()
 	{
 		if (Stage.status == Stage.STAGE_PAUSE ||
-			Stage.status == 4
+			Stage.status == Stage.STAGE_COMPLETE
 		) {
 			return;
 		}

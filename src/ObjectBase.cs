@@ -106,8 +106,8 @@ public class ObjectBase : MonoBehaviour {
                 Destroy(gameObject);
                 if (gameObject.name == "Gaidan" || gameObject.name == "Ninzya")
                 {
-                    // Losing Gaidan or Ninzya sets stage status 4.
-                    Stage.status = 4;
+                    // Losing Gaidan or Ninzya completes the stage.
+                    Stage.status = Stage.STAGE_COMPLETE;
                 }
 			}
 		}
@@ -195,8 +195,8 @@ public class ObjectBase : MonoBehaviour {
 			return;
 		}
 
-        // Damage is taken only in stage status 2 or 4 and once setOn is true.
-        if (Stage.status != 2 && Stage.status != 4){
+        // Damage is taken only in the sling-shot or complete state and once setOn is true.
+        if (Stage.status != Stage.SLING_SHOT && Stage.status != Stage.STAGE_COMPLETE){
 			return;
 		}
 

@@ -116,8 +116,8 @@ public class SlingShot : MonoBehaviour {
 
 	void Update () {
 
-        // Input is ignored in status 3 or 6 and once no lives are left.
-        if (Stage.status == 3 || Stage.status == 6)
+        // Input is ignored while paused or after game over, and once no lives are left.
+        if (Stage.status == Stage.STAGE_PAUSE || Stage.status == Stage.STAGE_GAMEOVER)
         {
             return;
         }
@@ -193,7 +193,7 @@ public class SlingShot : MonoBehaviour {
             //射出フェーズ
             released = true;
             gunAnimation.Resume();
-            if (AudioController.Instance.muteState == 0)
+            if (AudioController.Instance.muteState == AudioController.muteOFF)
             {
                 AudioSource.PlayClipAtPoint(sound02.clip, Camera.main.transform.position);
             }
