@@ -12,7 +12,7 @@ public class AudioController : MonoBehaviour {
 
 	public const int muteOFF = 0;
 	public const int muteOn = 1;
-	private float fadeMinute = 0.5f;
+	private float fadeSeconds = 0.5f;
 	
 	public static AudioController Instance
 	{
@@ -61,7 +61,7 @@ public class AudioController : MonoBehaviour {
 	/// coroutine.
 	/// </summary>
 	public IEnumerator fade(){
-		yield return new WaitForSeconds(fadeMinute);
+		yield return new WaitForSeconds(fadeSeconds);
 		Camera[] c = Camera.allCameras;
 		for(int i = 0; i < c.Length; i++){
 			AudioSource[] audioList = c[i].GetComponents<AudioSource>();

@@ -94,10 +94,10 @@ public class ObjectBase : MonoBehaviour {
 				}
 
                 if (gameObject.name == "Roof2" && transform.parent) {
-					var sieve = transform.parent.FindChild("Shatihoko");
+					var shatihoko = transform.parent.FindChild("Shatihoko");
 					
-					if (sieve) {
-						sieve.rigidbody.WakeUp();
+					if (shatihoko) {
+						shatihoko.rigidbody.WakeUp();
 					}
 				}
 

@@ -97,10 +97,10 @@ public class PlayerBase : MonoBehaviour {
         c.cnt = SlingShot.jetPrefabSize;
 
         if(SlingShot.JetPrefab == null) return;
-        GameObject[] jets = GameObject.FindGameObjectsWithTag("Shot");
-        foreach (var jet in jets)
+        GameObject[] shots = GameObject.FindGameObjectsWithTag("Shot");
+        foreach (var shot in shots)
         {
-            var script = jet.GetComponent<PlayerBase>();
+            var script = shot.GetComponent<PlayerBase>();
             if (script)
             {
                 // Old trails are cleared only after every live shot has hit; one still in flight
@@ -159,9 +159,9 @@ public class PlayerBase : MonoBehaviour {
 				}
 				if (SlingShot.JetPrefab != null){
 					
-					GameObject[] objs = GameObject.FindGameObjectsWithTag("Shot");
-					foreach (var jet in objs) {
-						var script = jet.GetComponent<PlayerBase>();
+					GameObject[] shots = GameObject.FindGameObjectsWithTag("Shot");
+					foreach (var shot in shots) {
+						var script = shot.GetComponent<PlayerBase>();
 						if (script) {
 							// Trails stay until every other shot has hit; this shot goes now.
 							if (!script.hit) {

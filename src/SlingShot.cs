@@ -277,7 +277,7 @@ public class SlingShot : MonoBehaviour {
 
 	}
 
-    void canonCompleteDelegate(tk2dAnimatedSprite sprite, int spriteId)
+    void canonCompleteDelegate(tk2dAnimatedSprite sprite, int clipId)
     {
         gunEffect.renderer.enabled = true;
 
