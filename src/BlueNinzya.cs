@@ -65,9 +65,8 @@ public class BlueNinzya : MonoBehaviour {
 				Vector3 euler = new Vector3(0.0f, 0.0f, forceAngle);
 				copy[i].transform.Rotate(euler);
 				copy[i].rigidbody.velocity = copy[i].transform.right * SlingShot.forceAmount;
-				BlueNinzya js = copy[i].GetComponent<BlueNinzya>();
 				// Removes the cloned script so a copy cannot split again.
-				Destroy(js);
+				Destroy(copy[i].GetComponent<BlueNinzya>());
 			}
 
 			clicked = true;

@@ -28,7 +28,6 @@ public class CameraMovementII : MonoBehaviour {
 	void Start () {
 		slingShotPosition = GameObject.Find("TouchLange").transform.position;
 		
-		GameObject[] objectives = GameObject.FindGameObjectsWithTag("Objective");
 		// The camera starts at the right edge, and that same x marks the furthest point the camera
 		// may follow a shot to.
 		transform.position = new Vector3(ScrollArea, transform.position.y, transform.position.z);

@@ -87,11 +87,8 @@ public class PlayerBase : MonoBehaviour {
 
         hit = true;
 
-        if(hit == true)
-        {
-            if(greenScript) Destroy(greenScript); 
-            if(blueScript) Destroy(blueScript);
-        }
+        if(greenScript) Destroy(greenScript); 
+        if(blueScript) Destroy(blueScript);
 
         // Setting the counter to the full size stops any further jets being spawned.
         c.cnt = SlingShot.jetPrefabSize;
@@ -185,8 +182,7 @@ public class PlayerBase : MonoBehaviour {
 
 		float angle = Mathf.Atan2(_velocity.y,_velocity.x);
 		// Atan2 gives radians; converted to degrees for the z euler angle.
-		float rad = angle*Mathf.Rad2Deg;
-		return rad;
+		return angle*Mathf.Rad2Deg;
 	}
 
 	public static float GetBasePower(){
