@@ -16,9 +16,9 @@ public class SlingShot : MonoBehaviour {
     const int bodyBlueId = 6;
     const int bodyGreenId = 9;
 
-    const string shot01 = "Red";
-    const string shot02 = "Blue";
-    const string shot03 = "Green";
+    const string shotRedName = "Red";
+    const string shotBlueName = "Blue";
+    const string shotGreenName = "Green";
 
     public static GameObject shot;
 
@@ -249,21 +249,21 @@ public class SlingShot : MonoBehaviour {
         //Prefab名事にステータス変更
         switch (shotPrefab[shotNum].name)
         {
-            case shot01:
+            case shotRedName:
                 faceSprite.spriteId = faceRedId;
                 ammoType = shotRed;
                 forceAmount = redInstanceForce;
 
                 break;
 
-            case shot02:
+            case shotBlueName:
                 faceSprite.spriteId = faceBlueId;
                 ammoType = shotBlue;
                 forceAmount = blueInstanceForce;
 
                 break;
 
-            case shot03:
+            case shotGreenName:
                 faceSprite.spriteId = faceGreenId;
                 ammoType = shotGreen;
                 forceAmount = greenInstanceForce;
